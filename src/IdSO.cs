@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Base for assets looked up by Id in IdDatabaseSO.
+/// </summary>
+public class IdSO : ScriptableObject
+{
+    public string Id;
+
+}
