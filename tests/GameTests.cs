@@ -124,16 +124,17 @@ public class GameTests
     [Fact]
     public void EggGoesIntoItsEmptyNestAndHatches()
     {
-        Do("click ShopButton", "click Egg1", "click Egg1");
+        Do("click ShopButton", "click Egg1", "click Egg2");
         Assert.Equal("10 5 5", Bar());
-        Assert.Single(GameObject.Find("Dragons").transform.Cast<Transform>());
-        Do("click Egg2");
         Assert.False(Shown("Dragon2(Clone)"));
-        Do("wait 1.9");
+        Do("click Pack", "click Egg1");
+        Assert.Equal("10 0 15", Bar());
+        Assert.Single(GameObject.Find("Dragons").transform.Cast<Transform>());
+        Do("wait 2");
         Assert.True(GameObject.Find("EggMesh1").GetComponent<Animator>().GetBool("AnimationStart"));
-        Do("wait 4.9");
+        Do("wait 4.5");
         Assert.True(Shown("EggMesh1"));
-        Do("wait 0.2");
+        Do("wait 0.5");
         Assert.False(Shown("EggMesh1"));
         Assert.True(Shown("YoungMesh1"));
     }
