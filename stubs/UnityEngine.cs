@@ -43,10 +43,8 @@ namespace UnityEngine
             {
                 o.MarkDestroyed();
             }
-            objects.Clear();
-            coroutines.Clear();
             scenes[name]();
-            foreach (GameObject o in objects.ToList())
+            foreach (GameObject o in Roots.ToList())
             {
                 Awake(o);
             }
