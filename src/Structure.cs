@@ -45,10 +45,10 @@ public class Structure : MonoBehaviour
         coolDownInSeconds = ((Structure_SO)myUpgrades.myList[rank]).coolDown;
 
         // testo dell'upgrade
-        upgradeButton.UpdateText(new Resource(((Structure_SO)myUpgrades.myList[rank]).upgradeCostQuantity, ((Structure_SO)myUpgrades.myList[currentRank]).upgradeCostType));
+        upgradeButton.UpdateText(new Resource(((Structure_SO)myUpgrades.myList[rank]).upgradeCostQuantity, ((Structure_SO)myUpgrades.myList[rank]).upgradeCostType));
 
-        upgradeCost.type = ((Structure_SO)myUpgrades.myList[currentRank]).upgradeCostType;
-        upgradeCost.quantity = ((Structure_SO)myUpgrades.myList[currentRank]).upgradeCostQuantity;
+        upgradeCost.type = ((Structure_SO)myUpgrades.myList[rank]).upgradeCostType;
+        upgradeCost.quantity = ((Structure_SO)myUpgrades.myList[rank]).upgradeCostQuantity;
     }
 
     /// <summary>
