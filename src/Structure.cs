@@ -76,9 +76,9 @@ public class Structure : MonoBehaviour
             return;
         }
 
-        if (PlayerManager.Instance.CheckIfHasResources(new Resource(upgradeCost.quantity, upgradeCost.type)))
+        if (PlayerManager.Instance.CheckIfHasResources(upgradeCost))
         {
-            PlayerManager.Instance.RemoveResource(new Resource(upgradeCost.quantity, upgradeCost.type));
+            PlayerManager.Instance.RemoveResource(upgradeCost);
             Debug.Log("hai fatto upgrade di: " + gameObject.name);
 
             currentRank++;
