@@ -45,8 +45,8 @@ public static class NewGame
         gm.victory = Panel("Victory", gm);
         gm.gameover = Panel("GameOver", gm);
 
-        StructureAt("Forest", -6, Rank(ResourceType.Wood, 5, 60, 10), Rank(ResourceType.Wood, 10, 30, 20));
-        StructureAt("Lake", 6, Rank(ResourceType.Fish, 10, 5, 10), Rank(ResourceType.Fish, 20, 5, 20));
+        StructureAt("Forest", -6, StructureRank(ResourceType.Wood, 5, 60, 10), StructureRank(ResourceType.Wood, 10, 30, 20));
+        StructureAt("Lake", 6, StructureRank(ResourceType.Fish, 10, 5, 10), StructureRank(ResourceType.Fish, 20, 5, 20));
 
         GameObject shop = Make("Shop");
         GoShop goShop = Make("ShopButton").AddComponent<GoShop>();
@@ -103,7 +103,7 @@ public static class NewGame
         GameObject label = Make("Label" + id, go, new Vector3(0, 2, 0));
         label.AddComponent<TextMeshProUGUI>().text = "Drago " + id;
         label.AddComponent<UILookAt>();
-        Set(dragon, "myUpgrades", Data(Food(0, 0, 0, 0), Food(5, 20, 10, 10), Food(10, 20, 10, 30)), "patienceTimer", timer, "hungryButton", feed);
+        Set(dragon, "myUpgrades", Data(DragonRank(0, 0, 0, 0), DragonRank(5, 20, 10, 10), DragonRank(10, 20, 10, 30)), "patienceTimer", timer, "hungryButton", feed);
         return dragon;
     }
 
@@ -146,7 +146,7 @@ public static class NewGame
         Set(item, "woodColor", woodColor, "fishColor", fishColor, "coinColor", coinColor, "woodSprite", woodSprite, "fishSprite", fishSprite, "coinSprite", coinSprite);
     }
 
-    static Structure_SO Rank(ResourceType type, int quantity, float coolDown, int upgradeCost)
+    static Structure_SO StructureRank(ResourceType type, int quantity, float coolDown, int upgradeCost)
     {
         Structure_SO rank = ScriptableObject.CreateInstance<Structure_SO>();
         rank.resourcesProducedType = type;
@@ -157,7 +157,7 @@ public static class NewGame
         return rank;
     }
 
-    static Dragon_SO Food(int food, float patience, float coolDown, int threshold)
+    static Dragon_SO DragonRank(int food, float patience, float coolDown, int threshold)
     {
         Dragon_SO rank = ScriptableObject.CreateInstance<Dragon_SO>();
         rank.foodQuantity = food;
