@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine, not the engine itself: only the members that src/ and example/
-// call, with the behaviour the game's jobs rest on. Engine is the stand-in's own player loop.
+// call, with the behaviour the game rests on. Engine is the stand-in's own player loop.
 using System;
 using System.Collections;
 using System.Collections.Generic;
